@@ -1,0 +1,65 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LevelSpecItem : MonoBehaviour {
+
+    public GameObject specialDialogPrefab;
+    public GameObject willComingPrefab;//暂未开放dialog预制体
+
+    // Use this for initialization
+    void Start () {
+    }
+    // Update is called once per frame
+    void Update () {
+    }
+
+    public void itemClick(){
+        Text txt=transform.Find("levelNum").gameObject.GetComponent<Text>(); 
+        string levelNum=txt.text;
+        Debug.Log("String levelNum:"+levelNum);
+        int value=Int32.Parse(levelNum)*10;
+        if(value<=GameData.Instance.Level){
+            if(value<200){
+                if(GameData.Instance.getInt(GameData.key_level_special_video+levelNum,0)==0){
+                    showSpecialDialog(levelNum);
+                }else{
+                    startGame((Int32.Parse(levelNum)*10)+String.Empty);
+                }
+            }else{
+                showWillComingDialog();
+            }
+        }
+    }
+
+    public void showWillComingDialog(){
+        GameObject canvas = GameObject.Find("Canvas");
+        Vector2 vec0 = new Vector2(0,0);
+        GameObject willComingDialog = Instantiate(willComingPrefab, vec0 , Quaternion.identity);
+        willComingDialog.transform.SetParent(canvas.transform, false);
+        ClickNode clickNode=canvas.transform.Find("clickNode").gameObject.GetComponent<ClickNode>();
+        clickNode.playSelectAudio();
+    }
+    
+    public void showSpecialDialog(string level) {
+        GameObject canvas = GameObject.Find("Canvas");
+        Vector2 vec0 = new Vector2(0,0);
+        GameObject specDialog = Instantiate(specialDialogPrefab, vec0 , Quaternion.identity);
+        specDialog.transform.SetParent(canvas.transform, false);
+        SpecDialog specDialogCtrl = specDialog.GetComponent<SpecDialog>();
+        specDialogCtrl.specialLevel=level;
+        ClickNode clickNode=canvas.transform.Find("clickNode").gameObject.GetComponent<ClickNode>();
+        clickNode.playSelectAudio();
+    }
+
+    public void startGame(string levelIndex) {
+        GameObject canvas = GameObject.Find("Canvas");
+        Destroy(canvas.transform.Find("levelList(Clone)").gameObject);
+        GameObject gameLayerObj = canvas.transform.Find("GameLayer").gameObject;
+        gameLayerObj.SetActive(true);
+        GameControl gameControl = gameLayerObj.GetComponent<GameControl>();
+        gameControl.initGame(levelIndex,true);
+        ClickNode clickNode=canvas.transform.Find("clickNode").gameObject.GetComponent<ClickNode>();
+        clickNode.playSelectAudio();
+    }
+}
