@@ -650,7 +650,7 @@ public class GameControl : MonoBehaviour {
     {
         if (!curAudioName.Equals(string.Empty))
         {
-            playAudioBgm(string.Empty + levelIndex);
+            playAudioBgm((int.Parse(levelIndex) % 11 + 1) + string.Empty);
         }
     }
 

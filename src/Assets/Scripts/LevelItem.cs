@@ -42,7 +42,7 @@ public class LevelItem : MonoBehaviour {
         GameObject gameLayerObj = canvas.transform.Find("GameLayer").gameObject;
         gameLayerObj.SetActive(true);
         GameControl gameControl = gameLayerObj.GetComponent<GameControl>();
-        gameControl.initGame(levelIndex);
+        gameControl.initGame(levelIndex, false);
         ClickNode clickNode=canvas.transform.Find("clickNode").gameObject.GetComponent<ClickNode>();
         clickNode.playSelectAudio();
     }
