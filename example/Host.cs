@@ -131,7 +131,7 @@ public static class Host
         foreach (string child in new[] { "hand", "lock2", "video", "levelIcon", "complete", "reward" }) Node(child, specItem, child != "hand");
 
         GameObject split = Node("split");
-        Label("title", split);
+        Label("title", split, "世界1");
 
         GameObject levelList = Node("levelList");
         LevelContent content = levelList.AddComponent<LevelContent>();
