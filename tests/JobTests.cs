@@ -244,6 +244,8 @@ public class JobTests : GameTest
         Do("tap Canvas/pauseLayer(Clone) restart", "wait 0.1");
         Assert.False(Shown("Canvas/pauseLayer(Clone)"));
         Assert.False(Shown(Game + "/level1(Clone)/ball1"));
+        Do("tap " + Game + " startBall", "tap " + Game + " startPause", "tap Canvas/pauseLayer(Clone) continueGame", "wait 4");
+        Assert.False(Shown("Canvas/successLayer(Clone)"));
         Do("tap " + Game + " startPause", "tap Canvas/pauseLayer(Clone) goHome");
         Assert.True(Shown(List));
         Assert.False(Shown(Game));

@@ -297,7 +297,7 @@ public class GameControl : MonoBehaviour {
     public void resume()
     {
         resumeBall();
-        needCountdown = true;
+        needCountdown = ballIndex > ballCount;
     }
 
     public void startPause()
