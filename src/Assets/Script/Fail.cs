@@ -20,10 +20,10 @@ public class Fail : MonoBehaviour {
         GameObject curCanvas = GameObject.Find("Canvas");
         Destroy(curCanvas.transform.Find("failLayer(Clone)").gameObject);
 
-        GameObject gameLayerPrefab = curCanvas.transform.Find("GameLayer").gameObject;
-        GameControl gameControl = gameLayerPrefab.GetComponent<GameControl>();
+        GameObject gameLayer = curCanvas.transform.Find("GameLayer").gameObject;
+        GameControl gameControl = gameLayer.GetComponent<GameControl>();
         gameControl.deleteLevel();
-        gameLayerPrefab.SetActive(false);
+        gameLayer.SetActive(false);
 
         Vector2 pos = new Vector2(0, 0);
         GameObject levelLayer = Instantiate(levelLayerPrefab, pos, Quaternion.identity);
@@ -40,8 +40,8 @@ public class Fail : MonoBehaviour {
         GameObject curCanvas = GameObject.Find("Canvas");
         Destroy(curCanvas.transform.Find("failLayer(Clone)").gameObject);
 
-        GameObject gameLayerPrefab = curCanvas.transform.Find("GameLayer").gameObject;
-        GameControl gameControl = gameLayerPrefab.GetComponent<GameControl>();
+        GameObject gameLayer = curCanvas.transform.Find("GameLayer").gameObject;
+        GameControl gameControl = gameLayer.GetComponent<GameControl>();
         gameControl.restartGame();
 
 

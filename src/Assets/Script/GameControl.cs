@@ -95,9 +95,9 @@ public class GameControl : MonoBehaviour {
         curAudioName = string.Empty;
         GameObject levelGame = (GameObject)Resources.Load("Prefabs/level" + levelIndex);
 
-        GameObject gameObject = Instantiate(levelGame, new Vector2(0, 0), Quaternion.identity);
-        gameObject.transform.SetParent(transform, false);
-        gameObject.transform.SetSiblingIndex(transform.childCount-2);
+        GameObject level = Instantiate(levelGame, new Vector2(0, 0), Quaternion.identity);
+        level.transform.SetParent(transform, false);
+        level.transform.SetSiblingIndex(transform.childCount-2);
 
         GameData.Instance.GameStart = true;
         initBallCount();
@@ -111,9 +111,9 @@ public class GameControl : MonoBehaviour {
     public void nextGame()
     {
         Destroy(this.transform.Find("level" + levelIndex + "(Clone)").gameObject);
-        int l = int.Parse(levelIndex);
-        l++;
-        initGame(l + string.Empty, false);
+        int level = int.Parse(levelIndex);
+        level++;
+        initGame(level + string.Empty, false);
     }
 
     public void restartGame()
@@ -250,14 +250,14 @@ public class GameControl : MonoBehaviour {
                 {
                     playAudioBgm((int.Parse(levelIndex) % 11 + 1) + string.Empty);
                 }
-                GameObject b = ball.gameObject;
-                b.SetActive(true);
+                GameObject ballObject = ball.gameObject;
+                ballObject.SetActive(true);
 
                 GameObject skin = (GameObject)Resources.Load("Skin/skin" + GameData.Instance.Skin);
-                GameObject s = Instantiate(skin, new Vector2(0, 0), Quaternion.identity);
-                s.transform.SetParent(ball, false);
+                GameObject skinObject = Instantiate(skin, new Vector2(0, 0), Quaternion.identity);
+                skinObject.transform.SetParent(ball, false);
 
-                DOTweenPath path = b.GetComponent<DOTweenPath>();
+                DOTweenPath path = ballObject.GetComponent<DOTweenPath>();
                 path.DOPlay();
 
                 closeLast();

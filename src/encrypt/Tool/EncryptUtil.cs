@@ -29,31 +29,31 @@ public class EncryptUtil  {
 		}
 
 	// 这个是加密方法
-	public static string Encrypt( string toE )
+	public static string Encrypt( string toEncrypt )
 	{
 		byte[] keyArray = UTF8Encoding.UTF8.GetBytes("REPLACE_WITH_32_BYTE_SECRET_KEY!");
-		RijndaelManaged rDel = new RijndaelManaged();
-		rDel.Key = keyArray;
-		rDel.Mode = CipherMode.ECB;
-		rDel.Padding = PaddingMode.PKCS7;
-		ICryptoTransform cTransform = rDel.CreateEncryptor();
-		byte[] keyData = UTF8Encoding.UTF8.GetBytes( toE ); 
-		byte[] resultData = cTransform.TransformFinalBlock( keyData, 0, keyData.Length );
+		RijndaelManaged rijndael = new RijndaelManaged();
+		rijndael.Key = keyArray;
+		rijndael.Mode = CipherMode.ECB;
+		rijndael.Padding = PaddingMode.PKCS7;
+		ICryptoTransform cTransform = rijndael.CreateEncryptor();
+		byte[] inputData = UTF8Encoding.UTF8.GetBytes( toEncrypt ); 
+		byte[] resultData = cTransform.TransformFinalBlock( inputData, 0, inputData.Length );
 		String encryptStr = Convert.ToBase64String(resultData, 0, resultData.Length);
 		return encryptStr;
 	}
 
 	// 这个是解密方法
-	public static string Decrypt( string toD )
+	public static string Decrypt( string toDecrypt )
 	{
 		byte[] keyArray = UTF8Encoding.UTF8.GetBytes("REPLACE_WITH_32_BYTE_SECRET_KEY!");
-		RijndaelManaged rDel = new RijndaelManaged();
-		rDel.Key = keyArray;
-		rDel.Mode = CipherMode.ECB;
-		rDel.Padding = PaddingMode.PKCS7;
-		ICryptoTransform cTransform = rDel.CreateDecryptor();
-		byte[] keyData = Convert.FromBase64String(toD);
-		byte[] resultData = cTransform.TransformFinalBlock( keyData, 0, keyData.Length );
+		RijndaelManaged rijndael = new RijndaelManaged();
+		rijndael.Key = keyArray;
+		rijndael.Mode = CipherMode.ECB;
+		rijndael.Padding = PaddingMode.PKCS7;
+		ICryptoTransform cTransform = rijndael.CreateDecryptor();
+		byte[] inputData = Convert.FromBase64String(toDecrypt);
+		byte[] resultData = cTransform.TransformFinalBlock( inputData, 0, inputData.Length );
 		String decryptStr = UTF8Encoding.UTF8.GetString(resultData);
 		return decryptStr;
 	}
