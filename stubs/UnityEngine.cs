@@ -96,8 +96,6 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
-        public Component GetComponent(string type) { return components.Find(c => c.GetType().Name == type); }
-
         public T AddComponent<T>() where T : Component, new()
         {
             var c = new T();

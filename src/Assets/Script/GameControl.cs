@@ -633,7 +633,7 @@ public class GameControl : MonoBehaviour {
         curAudioName = "Audio/level" + fileName;
         if (GameData.Instance.Voice == 1)
         {
-            audioMgr = (AudioSource)this.gameObject.GetComponent("AudioSource");
+            audioMgr = this.gameObject.GetComponent<AudioSource>();
             if (audioMgr == null)
             {
                 this.audioMgr = this.gameObject.AddComponent<AudioSource>(); //第一次使用组件时先add

@@ -17,7 +17,7 @@ public class LevelTopBanner : MonoBehaviour {
         if(GameData.Instance.UnlockSkin>=giftScore2.Length){
             int score=GameData.Instance.Score;
             Slider sl=transform.Find("levelScore").GetComponent<Slider>(); 
-            sl.value =(float)score/(float)giftScore2[giftScore2.Length-1];
+            sl.value =(float)score/giftScore2[giftScore2.Length-1];
             Text progress=transform.Find("progress").GetComponent<Text>();
             progress.text=score+"/"+giftScore2[giftScore2.Length-1];
             Text progressTitle=transform.Find("progressTitle").GetComponent<Text>();
@@ -27,7 +27,7 @@ public class LevelTopBanner : MonoBehaviour {
         }else{
             int score=GameData.Instance.Score;
             Slider sl=transform.Find("levelScore").GetComponent<Slider>(); 
-            sl.value =(float)score/(float)giftScore2[GameData.Instance.UnlockSkin];
+            sl.value =(float)score/giftScore2[GameData.Instance.UnlockSkin];
             Text progress=transform.Find("progress").GetComponent<Text>();
             progress.text=score+"/"+giftScore2[GameData.Instance.UnlockSkin];
             Text progressTitle=transform.Find("progressTitle").GetComponent<Text>();

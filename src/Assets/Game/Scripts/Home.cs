@@ -22,7 +22,7 @@ public class Home : MonoBehaviour
     private void openLayer(GameObject prefab) {
         GameObject root = GameObject.Find("Canvas");
         Vector2 pos = new Vector2(0,0);
-        GameObject item = Instantiate(prefab, pos, Quaternion.identity) as GameObject;
+        GameObject item = Instantiate(prefab, pos, Quaternion.identity);
         item.transform.SetParent(root.transform, false);
         playSelectAudio();
     }

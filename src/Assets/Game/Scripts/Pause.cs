@@ -63,7 +63,7 @@ public class Pause : MonoBehaviour
         gameLayer.SetActive(false);
 
         Vector2 pos = new Vector2(0,0);
-        GameObject item = Instantiate(levelLayerPrefab, pos, Quaternion.identity) as GameObject;
+        GameObject item = Instantiate(levelLayerPrefab, pos, Quaternion.identity);
         item.transform.SetParent(root.transform, false);
 
         GameObject clickNodeObj = root.transform.Find("clickNode").gameObject;

@@ -29,7 +29,7 @@ public class Success : MonoBehaviour
         gameLayer.SetActive(false);
 
         Vector2 pos = new Vector2(0,0);
-        GameObject item = Instantiate(levelLayerPrefab, pos, Quaternion.identity) as GameObject;
+        GameObject item = Instantiate(levelLayerPrefab, pos, Quaternion.identity);
         item.transform.SetParent(root.transform, false);
 
         GameObject clickNodeObj = root.transform.Find("clickNode").gameObject;
@@ -43,7 +43,7 @@ public class Success : MonoBehaviour
         GameObject root = GameObject.Find("Canvas");
 
         Vector2 pos = new Vector2(0,0);
-        GameObject item = Instantiate(ballLayerPrefab, pos, Quaternion.identity) as GameObject;
+        GameObject item = Instantiate(ballLayerPrefab, pos, Quaternion.identity);
         item.transform.SetParent(root.transform, false);
 
         GameObject clickNodeObj = root.transform.Find("clickNode").gameObject;
