@@ -5,13 +5,13 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// One test a job of the game, played through the example's scene as a player would.
-public class JobTests : GameTest
+// One test for each thing the game does, played through the example's scene as a player would.
+public class PlayTests : GameTest
 {
     private const string Gift = "Canvas/giftLayer(Clone)";
 
     [Fact]
-    public void Job01_Splash_loads_the_game_scene_after_three_seconds()
+    public void Splash_loads_the_game_scene_after_three_seconds()
     {
         SceneManager.LoadScene(0);
         Do("wait 2.9");
@@ -22,7 +22,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job02_Home_opens_the_settings_the_market_and_the_level_list()
+    public void Home_opens_the_settings_the_market_and_the_level_list()
     {
         Do("tap Canvas/homeBg openSetting");
         Assert.True(Shown("Canvas/settingLayer(Clone)"));
@@ -35,7 +35,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job03_Level_list_shows_12_worlds_with_item_states_scrolled_to_the_current_level()
+    public void Level_list_shows_12_worlds_with_item_states_scrolled_to_the_current_level()
     {
         Data.Level = 3;
         Do("tap Canvas/homeBg openLevelList");
@@ -53,7 +53,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job04_Level_list_buttons_go_home_and_to_the_ball_list()
+    public void Level_list_buttons_go_home_and_to_the_ball_list()
     {
         Do("tap Canvas/homeBg openLevelList", "tap " + List + " gotoBallList");
         Assert.True(Shown("Canvas/ballLayer(Clone)"));
@@ -63,7 +63,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job05_Gift_banner_shows_the_progress_to_the_next_gift_and_at_the_end_the_last_threshold()
+    public void Gift_banner_shows_the_progress_to_the_next_gift_and_at_the_end_the_last_threshold()
     {
         Data.Score = 300;
         Data.UnlockSkin = 2;
@@ -80,7 +80,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job06_An_unlocked_level_starts_a_locked_one_does_not_and_200_will_come()
+    public void An_unlocked_level_starts_a_locked_one_does_not_and_200_will_come()
     {
         Data.Level = 200;
         Do("tap Canvas/homeBg openLevelList");
@@ -98,7 +98,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job07_Special_level_asks_for_the_video_then_starts()
+    public void Special_level_asks_for_the_video_then_starts()
     {
         Data.Level = 9;
         Do("tap Canvas/homeBg openLevelList", "tap " + SpecItem(1) + " itemClick");
@@ -115,7 +115,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job08_Play_a_level_sends_a_ball_each_tap_then_counts_down_to_success()
+    public void Play_a_level_sends_a_ball_each_tap_then_counts_down_to_success()
     {
         Do("tap Canvas/homeBg openLevelList", "tap " + Item(1) + " itemClick");
         Assert.Equal("关卡1", TextOf(Game + "/level"));
@@ -144,7 +144,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job09_Success_advances_on_the_first_clear_and_only_shows_progress_on_a_replay()
+    public void Success_advances_on_the_first_clear_and_only_shows_progress_on_a_replay()
     {
         Play(1);
         Do("wait 3.3");
@@ -165,7 +165,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job10_Success_buttons_start_the_next_level_go_home_and_open_the_ball_list()
+    public void Success_buttons_start_the_next_level_go_home_and_open_the_ball_list()
     {
         Data.Level = 9;
         Clear(9);
@@ -189,7 +189,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job11_Fail_throws_the_balls_and_offers_restart_and_home()
+    public void Fail_throws_the_balls_and_offers_restart_and_home()
     {
         Data.Level = 2;
         Play(2);
@@ -218,7 +218,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job12_Pause_holds_balls_and_countdown_until_continued()
+    public void Pause_holds_balls_and_countdown_until_continued()
     {
         Play(1);
         Do("wait 1.1", "tap " + Game + " startPause");
@@ -252,7 +252,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job13_Settings_show_and_toggle_the_stored_sound_state()
+    public void Settings_show_and_toggle_the_stored_sound_state()
     {
         Data.Voice = 0;
         Do("tap Canvas/homeBg openSetting");
@@ -269,7 +269,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_Gift_box_opens_on_a_tap_and_gives_the_next_skin()
+    public void Gift_box_opens_on_a_tap_and_gives_the_next_skin()
     {
         Data.Level = 11;
         Data.setInt(GameData.key_level_special_video + "1", 1);
@@ -294,7 +294,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job15_Stored_progress_is_encrypted_in_PlayerPrefs_and_read_back()
+    public void Stored_progress_is_encrypted_in_PlayerPrefs_and_read_back()
     {
         var fresh = (GameData)Activator.CreateInstance(typeof(GameData), true);
         Assert.Equal((1, 0, 0, 1), (fresh.Level, fresh.Score, fresh.Skin, fresh.Voice));
@@ -312,7 +312,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job16_Text_and_files_round_trip_with_and_without_encryption()
+    public void Text_and_files_round_trip_with_and_without_encryption()
     {
         Assert.Equal("关卡 12", EncryptUtil.Decrypt(EncryptUtil.Encrypt("关卡 12")));
         string file = Path.GetTempFileName();
@@ -327,7 +327,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job17_Click_sounds_play_only_while_sound_is_on()
+    public void Click_sounds_play_only_while_sound_is_on()
     {
         ClickNode click = Get<ClickNode>("Canvas/clickNode");
         Do("tap Canvas/homeBg openSetting");
