@@ -18,11 +18,11 @@ public class LevelContent : MonoBehaviour {
         }
         autoScroll=true;
         float y=7800;
-        GameObject split1;
+        GameObject split;
         if (splitPrefab != null) {
             Vector2 vec = new Vector2 (0, y);
-            split1 = Instantiate (splitPrefab, vec, Quaternion.identity);
-            split1.transform.SetParent (this.transform, false);
+            split = Instantiate (splitPrefab, vec, Quaternion.identity);
+            split.transform.SetParent (this.transform, false);
             y -= 200;
         }
         if (levelPrefab != null) {
@@ -95,9 +95,9 @@ public class LevelContent : MonoBehaviour {
                     }
                     if(i<119){
                         Vector2 vec2 = new Vector2(0,y);
-                        split1 = Instantiate(splitPrefab, vec2 , Quaternion.identity);
-                        split1.transform.SetParent(this.transform, false);
-                        Text txt2=split1.transform.Find("title").gameObject.GetComponent<Text>(); 
+                        split = Instantiate(splitPrefab, vec2 , Quaternion.identity);
+                        split.transform.SetParent(this.transform, false);
+                        Text txt2=split.transform.Find("title").gameObject.GetComponent<Text>(); 
                         txt2.text="世界"+((i+1)/10+1);
                         y-=200;
                     }
